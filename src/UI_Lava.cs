@@ -110,8 +110,10 @@ public class UI_Lava :MonoBehaviour
                 LavaBubbles[copied_index].transform.DOScale(scale * bubbleScale, runtime * 0.5f)
                 .SetEase(Ease.OutQuad); })
             .AppendInterval(runtime * 0.5f);
+        m_Sequences.Add(seq);
         seq.OnComplete(()=>{
                 seq.Kill();
+                m_Sequences.Remove(seq);
                 // The slot becomes available again only here, so a sequence killed before it
                 // completes never returns its index.
                 m_availableIndexs.Enqueue(copied_index);
@@ -140,7 +142,6 @@ public class UI_Lava :MonoBehaviour
     void OnDisable()
     {
         StopAllCoroutines();
-        // m_Sequences is never filled by the code shown, so this loop kills nothing.
         foreach (Sequence seq in m_Sequences)
         {
             seq.Kill();
