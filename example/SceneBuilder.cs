@@ -70,14 +70,14 @@ public static class SceneBuilder
             Transform part = Obj("Part" + i, map, 0f, PartHeight * i);
             sim.part[i] = part.gameObject;
             Transform bg = Obj("BG", part);
-            Sprite("BG1", bg, "map_bg_" + i, 0f, 0f, 720, (int)PartHeight);
+            Sprite("BG1", bg, "map_bg_" + i, 0f, 500f, 720, (int)PartHeight);
             MotionPath path = Add<MotionPath>("MotionPath", part);
             List<Vector3> points = new List<Vector3>();
             // Twelve stage points (z = 0) zigzag up the part, with a shaping point (z != 0) between
             // each two; the last stage point ends the path where the next part's first button sits.
             for (int j = 0; j < 12; j++)
             {
-                Vector3 p = new Vector3(j % 2 == 0 || j == 11 ? -200f : 200f, -900f + j * 181.8f, 0f);
+                Vector3 p = new Vector3(j % 2 == 0 || j == 11 ? -200f : 200f, -500f + j * PartHeight / 11f, 0f);
                 if (j > 0)
                     points.Add(new Vector3(0f, p.y - 90f, 1f));
                 points.Add(p);
