@@ -35,6 +35,8 @@ public class GameManager : MonoBehaviour
     {
         Singleton<TableDataManager>.Instance.LoadTable();
         StageItemManager.Instance.Init();
+        // At the start the newest stage counts as the one last played, so the camera follows the truck.
+        StageItemManager.Instance.nowplaystage = StageItemManager.Instance.TotalnowStage;
         SetGameState(GAMESTATE.WorldMap);
     }
 

@@ -317,9 +317,9 @@ public class StageItemManager : MonoBehaviour
                 {
                     TotalnowStage++;
                     CurrentStageSetting();
-                    // TotalnowStage was just increased, so this key is the one-based number of
-                    // button i + 1.
-                    switch (GameManager.Instance.m_WorldData.m_DicMissionType[(TotalnowStage).ToString()])
+                    // TotalnowStage was just increased to button i + 1, so this key is its
+                    // one-based number.
+                    switch (GameManager.Instance.m_WorldData.m_DicMissionType[(TotalnowStage + 1).ToString()])
                     {
                         case MissionType.OrderN:
                             spritestr = "button0";
