@@ -1,5 +1,6 @@
 // The start: loads the scene, runs its frames and takes commands on standard input:
-// `tap NAME` (or `tap NAME#k` for the k-th active object of that name), `wait SECONDS`, `show`.
+// `tap NAME` (or `tap NAME#k` for the k-th active object of that name), `wait SECONDS`, `show`,
+// `drag DY` (the world camera moves DY map units up, as a drag of the map does).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +25,8 @@ public static class Program
                 PlayerLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
             else if (words[0] == "show")
                 Console.Write(Show());
+            else if (words[0] == "drag")
+                Drag(float.Parse(words[1], CultureInfo.InvariantCulture));
         }
         if (!any)
         {
@@ -45,6 +48,13 @@ public static class Program
         found[k - 1].SendMessage("OnClick");
         PlayerLoop.Frame();
         return true;
+    }
+
+    /// <summary>A drag of the map: the world camera moves dy map units up (down when negative), then a frame runs.</summary>
+    public static void Drag(float dy)
+    {
+        GameManager.Instance.WorldCamera.transform.localPosition += new Vector3(0f, dy, 0f);
+        PlayerLoop.Frame();
     }
 
     private static void Collect(GameObject go, string name, List<GameObject> found)

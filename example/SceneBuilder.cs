@@ -119,6 +119,7 @@ public static class SceneBuilder
         hud.package1 = Sprite("package1", hud.transform, "package1");
         hud.package2 = Sprite("package2", hud.transform, "package2");
         hud.mytruckpostion = Sprite("mytruckpostion", hud.transform, "truck_marker");
+        hud.mytruckpostion.gameObject.AddComponent<UIButton>().onClick.Add(() => sim.returnmypostion());
         hud.freecoin = Sprite("FreeCoin", hud.transform, "freecoin");
         hud.freecoin.gameObject.AddComponent<Animator>();
         hud.freecointime = Label("FreeCoinTime", hud.freecoin.transform, "");
@@ -241,6 +242,7 @@ public static class SceneBuilder
             GameObject popup = Obj("Popup" + i, popups.transform).gameObject;
             popup.SetActive(false);
             popups.popup_list.Add(popup);
+            Button("Close", popup.transform, 0f, -200f).onClick.Add(() => popups.Popup_Pop());
         }
         popups.popup_list[2].AddComponent<ShopPop>().freecointime = Label("FreeCoinTime", popups.popup_list[2].transform, "");
         popups.popup_list[15].AddComponent<ItemBuyPop>();

@@ -2,9 +2,21 @@ using System.Collections.Generic;
 
 public class GameData
 {
-    public int CurrentPart, CurrentStage, MyGold, MyStar, AdsFreeDisplayCnt, FreeRewardnowindex, RateStageIndex;
+    public int CurrentPart;
+    public int CurrentStage;
+    public int MyGold;
+    public int MyStar;
+    public int AdsFreeDisplayCnt;
+    public int FreeRewardnowindex;
+    public int RateStageIndex;
     public List<int> MyItemCnt = new List<int> { 0, 0, 0 };
-    public bool AdsFreeChk, sharechk, RateRecodeChk, Packageitem1buychk, Packageitem2buychk, Packageitem3buychk, Packageitem4buychk;
+    public bool AdsFreeChk;
+    public bool sharechk;
+    public bool RateRecodeChk;
+    public bool Packageitem1buychk;
+    public bool Packageitem2buychk;
+    public bool Packageitem3buychk;
+    public bool Packageitem4buychk;
     public FoodTruckData MyFoodTruckData = new FoodTruckData();
     private Dictionary<int, StageSaveData> m_StageSaves = new Dictionary<int, StageSaveData>();
 

@@ -6,11 +6,22 @@ public class GameManager : MonoBehaviour
     public GameData m_GameData;
     public WorldData m_WorldData = new WorldData();
 
-    public bool dailyrewardchk, m_adsRewardchk, m_ratepopchk, m_specialPopchk, m_specialmissionchk, m_specialmissionstart;
-    public bool newstageclear, playquitchk, m_isTouch;
-    public int FreeUsecnt, FreeUseTruckGrade, m_rewardtrucklevel;
+    public bool dailyrewardchk;
+    public bool m_adsRewardchk;
+    public bool m_ratepopchk;
+    public bool m_specialPopchk;
+    public bool m_specialmissionchk;
+    public bool m_specialmissionstart;
+    public bool newstageclear;
+    public bool playquitchk;
+    public bool m_isTouch;
+    public int FreeUsecnt;
+    public int FreeUseTruckGrade;
+    public int m_rewardtrucklevel;
 
-    public Camera MatchCamera, UICamera, WorldCamera;
+    public Camera MatchCamera;
+    public Camera UICamera;
+    public Camera WorldCamera;
     public UI_Base[] m_UIList;                                                  //screens by (int)GAMESTATE
     public GAMESTATE m_GameState;
 
@@ -19,6 +30,7 @@ public class GameManager : MonoBehaviour
         Instance = this;
         m_GameData = new GameData();
         m_GameData.MyGold = SecurityPlayerPrefs.GetInt("MyGold");
+        m_GameData.MyStar = SecurityPlayerPrefs.GetInt("MyStar");
         for (int i = 0; i < m_GameData.MyItemCnt.Count; i++)
         {
             m_GameData.MyItemCnt[i] = SecurityPlayerPrefs.GetInt("MyItem" + i);

@@ -129,6 +129,7 @@ public class MatchManager : MonoBehaviour
         }
         if (state == MatchState.GameClear || state == MatchState.GameFail)
         {
+            GameField.SetActive(false);
             GameManager.Instance.SetGameState(GAMESTATE.WorldMap);
         }
     }

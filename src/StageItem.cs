@@ -2,7 +2,11 @@ using UnityEngine;
 
 public class StageItem : MonoBehaviour
 {
-    public int theme, StageNumber, stagePart, gold, acquiredStar;               //StageNumber is zero-based
+    public int theme;
+    public int StageNumber;                                                     //StageNumber is zero-based
+    public int stagePart;
+    public int gold;
+    public int acquiredStar;
     public GoldBox cgoldbox;
     public UISprite m_BG;
     public UILabel m_Label;
@@ -27,16 +31,22 @@ public class StageItem : MonoBehaviour
         }
     }
 
-    // Shows the stars and keeps them when they beat the saved best.
+    // Keeps the stars when they beat the saved best, adds the gain to the player's total and
+    // shows the best.
     public void aquiredStarSetting(int cnt)
     {
-        stagestarsetting(cnt);
         string key = GameData.StarKey(StageNumber + 1);
-        if (cnt > SecurityPlayerPrefs.GetInt(key))
+        int best = SecurityPlayerPrefs.GetInt(key);
+        if (cnt > best)
         {
+            GameData data = GameManager.Instance.m_GameData;
+            data.MyStar += cnt - best;
+            SecurityPlayerPrefs.SetInt("MyStar", data.MyStar);
             SecurityPlayerPrefs.SetInt(key, cnt);
-            GameManager.Instance.m_GameData.SSD_GetData(StageNumber + 1).BestStartCnt = cnt;
+            data.SSD_GetData(StageNumber + 1).BestStartCnt = cnt;
+            best = cnt;
         }
+        stagestarsetting(best);
     }
 
     public void BGSetting(string sprite, bool b)

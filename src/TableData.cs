@@ -9,7 +9,10 @@ public class MissionInfo
 
 public class FoodTruckinfo
 {
-    public int grade, moveplus, scoreplus, bonusplus;
+    public int grade;
+    public int moveplus;
+    public int scoreplus;
+    public int bonusplus;
 }
 
 public class StageData
@@ -17,9 +20,12 @@ public class StageData
     public int stage;
     public MissionType missionType;
     public int limit_Move;
-    public long scoreStar1, scoreStar2, scoreStar3;
+    public long scoreStar1;
+    public long scoreStar2;
+    public long scoreStar3;
     public List<MissionInfo> m_Missions = new List<MissionInfo>();
-    public int topEmpty, bottomEmpty;
+    public int topEmpty;
+    public int bottomEmpty;
 
     // The match changes its copy (moves, goal counts), never the table row.
     public StageData Copy()
@@ -32,7 +38,8 @@ public class StageData
 
 public class GoldBoxStageData
 {
-    public int stage, gold;
+    public int stage;
+    public int gold;
 }
 
 public class FreeRewardData

@@ -5,7 +5,9 @@ public class TimeManager : Singleton<TimeManager>
     public bool timemanagerInitchk;
     public bool freecoinchk;                                                    //free-coin cooldown runs
     public long m_freecointime;                                                 //cooldown end (ticks)
-    public bool trucksaletimechk, supersaletimechk, missiontimechk;
+    public bool trucksaletimechk;
+    public bool supersaletimechk;
+    public bool missiontimechk;
 
     public void Init()
     {

@@ -1,4 +1,6 @@
-// Stand-in for the video ad service: an ad is always ready and finishes at once.
+// Stand-in for the video ad service: an ad is always ready and finishes at once; it then calls
+// AdsRewardResult, or, when that is null, UI_ThreeMatch's UnityAdsRewardResult and then
+// VideoRewardResultSetting.
 using System;
 using UnityEngine;
 

@@ -51,7 +51,8 @@ public class StageTests
         Clear(3500);
         Assert.Equal(GAMESTATE.WorldMap, GM.m_GameState);
         Assert.Equal(new[] { true, true, false }, On(Buttons[0].m_Stars));
-        Assert.Equal(2, Pref("StageStar1"));
+        Assert.Equal((2, 2, "2"), (Pref("StageStar1"), Pref("MyStar"), WorldMapUI.instance.MyStar.text));
+        Assert.False(MM.GameField.activeSelf);
         PlayerLoop.Run(0.5f);
         Assert.InRange(Map.Character.transform.position.y, Buttons[0].transform.position.y + 0.05f, Buttons[1].transform.position.y - 0.05f);
         PlayerLoop.Run(1.5f);
@@ -62,17 +63,62 @@ public class StageTests
         Assert.True(AdMob_Manager.Instance.m_BannerVisible);
     }
 
-    [Fact] // job 14 rule: a clear at a gold box stage opens the box instead of driving on
-    public void ClearAtGoldBoxOpensIt()
+    [Fact] // job 14 rule: a replay adds only its gain over the best to the star total; a worse one keeps the best shown
+    public void ReplayStars()
     {
-        Load("CurrentStage", 4);
+        Load("CurrentStage", 2, "StageStar1", 1, "MyStar", 1);
+        TapStage(1);
+        Clear(3500);
+        TapStage(1);
+        Clear(1200);
+        Assert.Equal(new[] { true, true, false }, On(Buttons[0].m_Stars));
+        SceneBuilder.Load();
+        PlayerLoop.Frame();
+        Assert.Equal((2, "2"), (Pref("StageStar1"), WorldMapUI.instance.MyStar.text));
+    }
+
+    [Fact] // job 14 rule: a clear at a gold box stage opens the box, pays its gold once it has opened, then drives on
+    public void ClearAtGoldBoxPaysThenDrivesOn()
+    {
+        Load("CurrentStage", 4, "MyGold", 30);
         TapStage(5);
         Clear(1200);
         Assert.True(Buttons[4].cgoldbox.GetComponent<Animation>().isPlaying);
-        Assert.Equal(100, Map.Gold);
-        PlayerLoop.Run(2f);
-        Assert.Equal((GAMESTATE.WorldMap, 4), (GM.m_GameState, Pref("CurrentStage")));
+        PlayerLoop.Run(0.9f);
+        Assert.Equal((30, true), (GM.m_GameData.MyGold, Map.goldboxchk));
         Near(Buttons[4].transform.position, Map.Character.transform.position);
+        PlayerLoop.Run(0.2f);
+        Assert.Equal((130, "130", false), (Pref("MyGold"), WorldMapUI.instance.MyGold.text, Map.goldboxchk));
+        PlayerLoop.Run(2f);
+        Assert.Equal((5, GAMESTATE.ThreeMatch, "6"), (Pref("CurrentStage"), GM.m_GameState, TM.Stage.text));
+    }
+
+    [Fact] // job 14 rule: a drive held by the ad-free offer 7, the rating popup 8 or the special notice 33 goes on when it is closed
+    public void PopupCloseReleasesDrive()
+    {
+        LoadWith(() => Pop.add_displaychk = true, "CurrentStage", 2);
+        foreach ((int stage, int popup) in new[] { (3, 7), (4, 8) })
+        {
+            if (stage == 3)
+                TapStage(3);
+            Clear(1200);
+            PlayerLoop.Run(2f);
+            Assert.Equal(new[] { popup }, Popups);
+            Near(Buttons[stage - 1].transform.position, Map.Character.transform.position);
+            Tap("Close");
+            Assert.Empty(Popups);
+            PlayerLoop.Run(2f);
+            Assert.Equal((GAMESTATE.ThreeMatch, (stage + 1).ToString()), (GM.m_GameState, TM.Stage.text));
+        }
+        Load("CurrenPart", 2, "CurrentStage", 7);
+        TapStage(30);
+        Clear(9000);
+        PlayerLoop.Run(2f);
+        Assert.Equal(new[] { 33 }, Popups);
+        Tap("Close");
+        Assert.True(GM.m_specialPopchk);
+        PlayerLoop.Run(2f);
+        Assert.Equal((GAMESTATE.ThreeMatch, "31"), (GM.m_GameState, TM.Stage.text));
     }
 
     [Fact] // job 14 rule: a clear of a part's last stage carries on into the next part

@@ -94,7 +94,7 @@ public class WorldMapTests
         Near(Buttons[11].transform.position, Map.Character.transform.position);
     }
 
-    [Fact] // job 4: truck and camera at the newest button, the marker when far, the owned grade's sprite
+    [Fact] // job 4: truck and camera at the newest button, the marker when far and its tap back, the owned grade's sprite
     public void TruckAndCamera()
     {
         Load("CurrenPart", 1, "CurrentStage", 3);
@@ -107,6 +107,10 @@ public class WorldMapTests
             PlayerLoop.Run(0.3f);
             Assert.Equal(far, On(WorldMapUI.instance.mytruckpostion));
         }
+        Tap("mytruckpostion");
+        PlayerLoop.Run(0.3f);
+        Assert.Equal(truck.position.y + 0.2f, cam.position.y, 3);
+        Assert.False(On(WorldMapUI.instance.mytruckpostion));
         GM.m_GameData.MyFoodTruckData.m_MyFoodTruckGrade = 2;
         Tap("StageItem(Clone)#1");
         Tap("Button_End");
