@@ -4,11 +4,10 @@ using UnityEngine;
 public class NoticePop : MonoBehaviour
 {
     public UILabel m_Label;
-    private Action m_Callback;
 
+    // Both callers pass no callback, so the notice keeps none.
     public void notice_setting(string text, Action callback = null)
     {
         m_Label.text = text;
-        m_Callback = callback;
     }
 }

@@ -35,18 +35,16 @@ public class StageItem : MonoBehaviour
     // shows the best.
     public void aquiredStarSetting(int cnt)
     {
-        string key = GameData.StarKey(StageNumber + 1);
-        int best = SecurityPlayerPrefs.GetInt(key);
-        if (cnt > best)
+        GameData data = GameManager.Instance.m_GameData;
+        StageSaveData save = data.SSD_GetData(StageNumber + 1);
+        if (cnt > save.BestStartCnt)
         {
-            GameData data = GameManager.Instance.m_GameData;
-            data.MyStar += cnt - best;
+            data.MyStar += cnt - save.BestStartCnt;
             SecurityPlayerPrefs.SetInt("MyStar", data.MyStar);
-            SecurityPlayerPrefs.SetInt(key, cnt);
-            data.SSD_GetData(StageNumber + 1).BestStartCnt = cnt;
-            best = cnt;
+            save.BestStartCnt = cnt;
+            SecurityPlayerPrefs.SetInt(GameData.StarKey(StageNumber + 1), cnt);
         }
-        stagestarsetting(best);
+        stagestarsetting(save.BestStartCnt);
     }
 
     public void BGSetting(string sprite, bool b)

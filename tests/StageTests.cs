@@ -97,10 +97,9 @@ public class StageTests
     public void PopupCloseReleasesDrive()
     {
         LoadWith(() => Pop.add_displaychk = true, "CurrentStage", 2);
+        TapStage(3);
         foreach ((int stage, int popup) in new[] { (3, 7), (4, 8) })
         {
-            if (stage == 3)
-                TapStage(3);
             Clear(1200);
             PlayerLoop.Run(2f);
             Assert.Equal(new[] { popup }, Popups);
