@@ -36,8 +36,8 @@ public class UI_HomeSmoke : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides and shrinks any puff still visible from an earlier run, because the finish callbacks
-    /// of tweens cut short by disabling may not have reset it.
+    /// Hides, shrinks and moves back any puff still visible from an earlier run, because the finish
+    /// callbacks of tweens cut short by disabling may not have reset it.
     /// </summary>
     void OnEnable()
     {
@@ -50,6 +50,7 @@ public class UI_HomeSmoke : MonoBehaviour
             {
                 SmokeImages[i].SetActive(false);
                 SmokeImages[i].transform.localScale = startScale * 0.2f;
+                SmokeImages[i].transform.localPosition = Vector3.zero;
             }
         }
 

@@ -257,39 +257,36 @@ public class UI_ThreeMatch : UI_Base
 				Popup_Manager.INSTANCE.Popup_Push();
 			}
 			break;
-		// Pressing the selected item's button again deselects it. The button is stored first
-		// because CashItemSelect changes the depth of its children.
+		// Pressing the selected item's button again deselects it. The button goes to CashItemSelect,
+		// which changes the depth of its children.
 		case "C_Item1":
-			SelectCashItemObject = obj;
 			if (SelectCashItem == CashItem.Hammer)
 			{
 				CashItemSelect(CashItem.None);
 			}
 			else
 			{
-				CashItemSelect(CashItem.Hammer);
+				CashItemSelect(CashItem.Hammer, obj);
 			}
 			break;
 		case "C_Item2":
-			SelectCashItemObject = obj;
 			if (SelectCashItem == CashItem.Bomb)
 			{
 				CashItemSelect(CashItem.None);
 			}
 			else
 			{
-				CashItemSelect(CashItem.Bomb);
+				CashItemSelect(CashItem.Bomb, obj);
 			}
 			break;
 		case "C_Item3":
-			SelectCashItemObject = obj;
 			if (SelectCashItem == CashItem.Lightning)
 			{
 				CashItemSelect(CashItem.None);
 			}
 			else
 			{
-				CashItemSelect(CashItem.Lightning);
+				CashItemSelect(CashItem.Lightning, obj);
 			}
 			break;
 		case "Button_Start":
@@ -763,9 +760,9 @@ public class UI_ThreeMatch : UI_Base
 	/// <summary>
 	/// Selects or clears a paid item. It is ignored unless the step type is the first enum value or
 	/// when the choice is unchanged. Choosing an item with none left opens the buy popup (index 15)
-	/// and keeps the current selection.
+	/// and keeps the current selection. Switching straight to another item first clears the old one.
 	/// </summary>
-	public void CashItemSelect(CashItem c_item)
+	public void CashItemSelect(CashItem c_item, GameObject obj = null)
 	{
 		if (MatchMgr.m_StepType != 0 || SelectCashItem == c_item)
 		{
@@ -777,6 +774,14 @@ public class UI_ThreeMatch : UI_Base
 			Popup_Manager.INSTANCE.popup_list[15].GetComponent<ItemBuyPop>().itemkind = (int)c_item;
 			Popup_Manager.INSTANCE.Popup_Push();
 			return;
+		}
+		if (c_item != CashItem.None)
+		{
+			if (SelectCashItem != CashItem.None)
+			{
+				CashItemSelect(CashItem.None);
+			}
+			SelectCashItemObject = obj;
 		}
 		SelectCashItem = c_item;
 		int i;
@@ -807,7 +812,7 @@ public class UI_ThreeMatch : UI_Base
 				break;
 			}
 		// Selecting an item shows UI_Block and raises every widget of the pressed button by 1001.
-		// The checks stop a second raise when switching straight from one item to another.
+		// The checks stop a widget from being raised twice.
 		case CashItem.Hammer:
 		case CashItem.Bomb:
 		case CashItem.Lightning:

@@ -59,10 +59,8 @@ public class UI_WorldMap : UI_Base {
             }
             if (Popup_Manager.INSTANCE.addfree_popupchk)
             {
-                // The count is saved before it is incremented, so the stored value lags the
-                // in-memory one by one.
-                SecurityPlayerPrefs.SetInt("Addfreepopupcnt", GameManager.Instance.m_GameData.AdsFreeDisplayCnt);
                 GameManager.Instance.m_GameData.AdsFreeDisplayCnt++;
+                SecurityPlayerPrefs.SetInt("Addfreepopupcnt", GameManager.Instance.m_GameData.AdsFreeDisplayCnt);
                 
                 Popup_Manager.INSTANCE.popup_index = 7;
                 Popup_Manager.INSTANCE.Popup_Push();
@@ -92,6 +90,7 @@ public class UI_WorldMap : UI_Base {
         WorldMapUI.instance.FreeCoinSetting();
 
         carporticon.GetComponent<Animator>().SetBool("IDLE_ANI", false);
+        notice.gameObject.SetActive(false);
 
         // The car port notice and its idle animation show only during a truck sale and while the
         // truck grade is below 29.

@@ -24,10 +24,10 @@ public class InGameTests
         Assert.True(Played("play_click"));
     }
 
-    [Fact] // job 7 rules: with none left the buy popup 15 opens with its kind; a second tap deselects
+    [Fact] // job 7 rules: with none left the buy popup 15 opens with its kind; a second tap deselects; a switch or a use lowers the old button
     public void ItemSelectRules()
     {
-        Load("MyItem2", 1);
+        Load("MyItem0", 1, "MyItem2", 1);
         Tap("StageItem(Clone)#1");
         Tap("C_Item2");
         Assert.Equal(new[] { 15 }, Popups);
@@ -38,6 +38,13 @@ public class InGameTests
         Tap("C_Item3");
         Assert.Equal((UI_ThreeMatch.CashItem.None, TouchState.Switching, false), (TM.SelectCashItem, MM.m_TouchState, TM.UI_Block.activeSelf));
         Assert.All(TM.BOTTOM_UI.Find("C_Item3").GetComponentsInChildren<UIWidget>(), w => Assert.True(w.depth < 1001));
+        Tap("C_Item3");
+        Tap("C_Item1");
+        Tap("C_Item2");
+        Assert.Equal(UI_ThreeMatch.CashItem.Hammer, TM.SelectCashItem);
+        Tap("Board_0_0");
+        Assert.Equal((0, false), (Pref("MyItem0"), TM.UI_Block.activeSelf));
+        Assert.All(new[] { "C_Item1", "C_Item3" }.SelectMany(b => TM.BOTTOM_UI.Find(b).GetComponentsInChildren<UIWidget>()), w => Assert.True(w.depth < 1001));
     }
 
     [Fact] // job 8: hammer, bomb and lightning clear their cells; each use is spent and saved

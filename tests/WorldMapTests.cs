@@ -46,7 +46,7 @@ public class WorldMapTests
         Tap("StageItem(Clone)#1");
         Tap("Button_End");
         Assert.Equal(new[] { 7 }, Popups);
-        Assert.Equal((4, 5, 7), (Pref("Addfreepopupcnt"), GM.m_GameData.AdsFreeDisplayCnt, Pref("ratestageindex")));
+        Assert.Equal((5, 5, 7), (Pref("Addfreepopupcnt"), GM.m_GameData.AdsFreeDisplayCnt, Pref("ratestageindex")));
         Pop.addfree_popupchk = false;
         Tap("StageItem(Clone)#1");
         Tap("Button_End");
