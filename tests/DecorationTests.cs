@@ -12,7 +12,7 @@ public class DecorationTests
 
     static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
-    [Fact] // job 16: the rod swings out within its bounds and back in, pauses, again; the rope faces its target each frame
+    [Fact] // the rod swings out within its bounds and back in, pauses, again; the rope faces its target each frame
     public void Fishing()
     {
         Load();
@@ -44,7 +44,7 @@ public class DecorationTests
         Near(look, rope.rotation.eulerAngles);
     }
 
-    [Fact] // job 17: after its start delay the light collapses FlickCount times, growing back each time, then pauses
+    [Fact] // after its start delay the light collapses FlickCount times, growing back each time, then pauses
     public void Flicker()
     {
         Load();
@@ -67,7 +67,7 @@ public class DecorationTests
         Assert.Equal((2, 1f), (collapses, t.localScale.y));
     }
 
-    [Fact] // job 18: puffs rise and grow and restart from the bottom, never more than the images; an enable hides old puffs
+    [Fact] // puffs rise and grow and restart from the bottom, never more than the images; an enable hides old puffs
     public void HomeSmoke()
     {
         Load();
@@ -104,7 +104,7 @@ public class DecorationTests
         Assert.Single(puffs, p => p.gameObject.activeSelf);
     }
 
-    [Fact] // job 19: the light's alpha goes from startAlpha to a random end and back, again and again
+    [Fact] // the light's alpha goes from startAlpha to a random end and back, again and again
     public void IglooLight()
     {
         Load();
@@ -129,7 +129,7 @@ public class DecorationTests
         Assert.InRange(hi, 0.55f, 1f);
     }
 
-    [Fact] // job 20: blobs grow into bubbles that widen and fade, one per slot; a disable kills the run and an enable uses no slot twice
+    [Fact] // blobs grow into bubbles that widen and fade, one per slot; a disable kills the run and an enable uses no slot twice
     public void Lava()
     {
         Load();

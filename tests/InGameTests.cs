@@ -6,7 +6,7 @@ using static H;
 
 public class InGameTests
 {
-    [Fact] // job 7: Pause, an item's select, Button_End back to the map, Button_Start into play
+    [Fact] // Pause, an item's select, Button_End back to the map, Button_Start into play
     public void InGameButtons()
     {
         Load("MyItem0", 1);
@@ -24,7 +24,7 @@ public class InGameTests
         Assert.True(Played("play_click"));
     }
 
-    [Fact] // job 7 rules: with none left the buy popup 15 opens with its kind; a second tap deselects; a switch or a use lowers the old button
+    [Fact] // with none left the buy popup 15 opens with its kind; a second tap deselects; a switch or a use lowers the old button
     public void ItemSelectRules()
     {
         Load("MyItem0", 1, "MyItem2", 1);
@@ -47,7 +47,7 @@ public class InGameTests
         Assert.All(new[] { "C_Item1", "C_Item3" }.SelectMany(b => TM.BOTTOM_UI.Find(b).GetComponentsInChildren<UIWidget>()), w => Assert.True(w.depth < 1001));
     }
 
-    [Fact] // job 8: hammer, bomb and lightning clear their cells; each use is spent and saved
+    [Fact] // hammer, bomb and lightning clear their cells; each use is spent and saved
     public void PaidItems()
     {
         Load("MyItem0", 1, "MyItem1", 2, "MyItem2", 1);
@@ -73,7 +73,7 @@ public class InGameTests
         Assert.DoesNotContain(all, c => c.IsItemExist && c.m_Item.m_Color == color);
     }
 
-    [Fact] // job 8 rule: lightning on a cell with no coloured piece spends nothing and stays selected
+    [Fact] // lightning on a cell with no coloured piece spends nothing and stays selected
     public void LightningOnColourlessCell()
     {
         Load("MyItem2", 1);
@@ -89,7 +89,7 @@ public class InGameTests
         Assert.Equal(89, MM.m_Boards.Cast<Board>().Count(c => c.IsItemExist));
     }
 
-    [Fact] // job 9: a goal's new count, the moves label after its pulse, the move warning's sound half a second in
+    [Fact] // a goal's new count, the moves label after its pulse, the move warning's sound half a second in
     public void GoalsAndMoves()
     {
         Load();
@@ -111,7 +111,7 @@ public class InGameTests
         Assert.True(Played("5move_reminder"));
     }
 
-    [Fact] // job 9 rule: a jam goal shows percent done; another goal shows a check mark at zero
+    [Fact] // a jam goal shows percent done; another goal shows a check mark at zero
     public void JamPercentAndCheck()
     {
         Load("CurrentStage", 8);
@@ -126,7 +126,7 @@ public class InGameTests
         Assert.Equal((false, true), (On(other.m_Label), On(other.m_Check)));
     }
 
-    [Fact] // job 10: score with stars and gauge, a tinted score pop, shuffle and bonus-time texts back to the pool
+    [Fact] // score with stars and gauge, a tinted score pop, shuffle and bonus-time texts back to the pool
     public void Score()
     {
         Load();
@@ -152,7 +152,7 @@ public class InGameTests
         Assert.Null(TM.GetComponentInChildren<EffectRestore>());
     }
 
-    [Fact] // job 10 rule: combo 3 shows nothing, 4..8 animations 0..4, 9 and more animation 5
+    [Fact] // combo 3 shows nothing, 4..8 animations 0..4, 9 and more animation 5
     public void ComboThresholds()
     {
         Load();
@@ -168,7 +168,7 @@ public class InGameTests
         Assert.Equal(7, SoundManager.Instance.m_Played.Count(s => s.StartsWith("compose_")));
     }
 
-    [Fact] // job 11: a piece flies on its curve to its goal, then its action runs; a bonus star flies to a cell
+    [Fact] // a piece flies on its curve to its goal, then its action runs; a bonus star flies to a cell
     public void Flights()
     {
         Load();
@@ -191,7 +191,7 @@ public class InGameTests
         Near(new Vector3(to.x, to.y, 0f), TM.transform.Find("PF_BonusStar(Clone)").position);
     }
 
-    [Fact] // job 12: free coins for an ad: gold saved, popup 0, the cooldown's timer; no ad, the notice 199
+    [Fact] // free coins for an ad: gold saved, popup 0, the cooldown's timer; no ad, the notice 199
     public void FreeCoins()
     {
         Load("MyGold", 50);
@@ -211,7 +211,7 @@ public class InGameTests
         Assert.Equal(Singleton<TableDataManager>.Instance.GetLocalizeText(199), Pop.popup_list[33].GetComponent<NoticePop>().m_Label.text);
     }
 
-    [Fact] // job 12 rule: when the cooldown ends the free-coin button is live again on both screens
+    [Fact] // when the cooldown ends the free-coin button is live again on both screens
     public void FreeCoinCooldownEnds()
     {
         Load();
@@ -226,7 +226,7 @@ public class InGameTests
         Assert.Equal(200, Pref("MyGold"));
     }
 
-    [Fact] // job 13: truck bonuses: moves fly in, the score bonus is added, bonus pieces are made, texts pooled
+    [Fact] // truck bonuses: moves fly in, the score bonus is added, bonus pieces are made, texts pooled
     public void TruckBonuses()
     {
         Load("FreeUsecnt", 1, "FreeUseTruckGrade", 5);
@@ -246,7 +246,7 @@ public class InGameTests
         Assert.Equal(TouchState.Switching, MM.m_TouchState);
     }
 
-    [Fact] // job 21: JellyMon_Select shows and hides the blocker with its hint
+    [Fact] // JellyMon_Select shows and hides the blocker with its hint
     public void JellyMonHint()
     {
         Load();

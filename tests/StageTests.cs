@@ -5,7 +5,7 @@ using static H;
 
 public class StageTests
 {
-    [Fact] // job 6: a tap on an open button starts its stage (a locked one does nothing)
+    [Fact] // a tap on an open button starts its stage (a locked one does nothing)
     public void StageStart()
     {
         Load("MyItem0", 2, "ItemCovers0", 0, "ItemCovers1", 0, "FreeUsecnt", 2, "FreeUseTruckGrade", 3);
@@ -32,7 +32,7 @@ public class StageTests
         Assert.Equal(90, ObjectPool.Instance.GetComponentsInChildren<UILabel>(true).Count(l => l.name == "PF_ScoreText(Clone)"));
     }
 
-    [Fact] // job 6 rule: the loaned truck's last use clears its grade; the next start has the own truck
+    [Fact] // the loaned truck's last use clears its grade; the next start has the own truck
     public void LoanedTruckLastUse()
     {
         Load("FreeUsecnt", 1, "FreeUseTruckGrade", 3);
@@ -43,7 +43,7 @@ public class StageTests
         Assert.Equal(("0", false), (TM.m_TruckSprite.spriteName, On(TM.FreeTruckLabel)));
     }
 
-    [Fact] // job 14: a clear of the newest stage: stars saved, the truck drives on, the next stage starts
+    [Fact] // a clear of the newest stage: stars saved, the truck drives on, the next stage starts
     public void ClearDrivesOn()
     {
         Load();
@@ -63,7 +63,7 @@ public class StageTests
         Assert.True(AdMob_Manager.Instance.m_BannerVisible);
     }
 
-    [Fact] // job 14 rule: a replay adds only its gain over the best to the star total; a worse one keeps the best shown
+    [Fact] // a replay adds only its gain over the best to the star total; a worse one keeps the best shown
     public void ReplayStars()
     {
         Load("CurrentStage", 2, "StageStar1", 1, "MyStar", 1);
@@ -77,7 +77,7 @@ public class StageTests
         Assert.Equal((2, "2"), (Pref("StageStar1"), WorldMapUI.instance.MyStar.text));
     }
 
-    [Fact] // job 14 rule: a clear at a gold box stage opens the box, pays its gold once it has opened, then drives on
+    [Fact] // a clear at a gold box stage opens the box, pays its gold once it has opened, then drives on
     public void ClearAtGoldBoxPaysThenDrivesOn()
     {
         Load("CurrentStage", 4, "MyGold", 30);
@@ -93,7 +93,7 @@ public class StageTests
         Assert.Equal((5, GAMESTATE.ThreeMatch, "6"), (Pref("CurrentStage"), GM.m_GameState, TM.Stage.text));
     }
 
-    [Fact] // job 14 rule: a drive held by the ad-free offer 7, the rating popup 8 or the special notice 33 goes on when it is closed
+    [Fact] // a drive held by the ad-free offer 7, the rating popup 8 or the special notice 33 goes on when it is closed
     public void PopupCloseReleasesDrive()
     {
         LoadWith(() => Pop.add_displaychk = true, "CurrentStage", 2);
@@ -120,7 +120,7 @@ public class StageTests
         Assert.Equal((GAMESTATE.ThreeMatch, "31"), (GM.m_GameState, TM.Stage.text));
     }
 
-    [Fact] // job 14 rule: a clear of a part's last stage carries on into the next part
+    [Fact] // a clear of a part's last stage carries on into the next part
     public void ClearOfPartsLastStage()
     {
         Load("CurrentStage", 10);
@@ -132,7 +132,7 @@ public class StageTests
         Near(Buttons[11].transform.position, Map.Character.transform.position);
     }
 
-    [Fact] // job 14 rule: a clear of the map's last stage leaves the truck there
+    [Fact] // a clear of the map's last stage leaves the truck there
     public void ClearOfLastStageStops()
     {
         Load("CurrenPart", 2, "CurrentStage", 10);
@@ -144,7 +144,7 @@ public class StageTests
         Near(Buttons[32].transform.position, Map.Character.transform.position);
     }
 
-    [Fact] // job 15: the frames sit at the top and bottom edges of the stage's used rows
+    [Fact] // the frames sit at the top and bottom edges of the stage's used rows
     public void FieldFrame()
     {
         Load("CurrenPart", 1, "CurrentStage", 8);

@@ -5,7 +5,7 @@ using static H;
 
 public class WorldMapTests
 {
-    [Fact] // job 1: the start loads the save and the tables, builds the map and shows it
+    [Fact] // the start loads the save and the tables, builds the map and shows it
     public void StartShowsWorldMap()
     {
         Load("MyGold", 750, "MyItem2", 4, "CurrentStage", 2);
@@ -18,7 +18,7 @@ public class WorldMapTests
         Assert.Equal(33, Buttons.Length);
     }
 
-    [Theory] // job 2: entry: flags reset, labels, icons, BGM; at stage 29 packages and the special notice
+    [Theory] // entry: flags reset, labels, icons, BGM; at stage 29 packages and the special notice
     [InlineData(6, false)]
     [InlineData(7, true)]
     public void Entry(int stage, bool at29)
@@ -37,7 +37,7 @@ public class WorldMapTests
         Assert.Equal(at29 ? Singleton<TableDataManager>.Instance.GetLocalizeText(202) : "", Pop.popup_list[33].GetComponent<NoticePop>().m_Label.text);
     }
 
-    [Fact] // job 2 rule: one start popup: daily 0, else ad-free 7 (count saved), else rating 8 (2n+1 saved)
+    [Fact] // one start popup: daily 0, else ad-free 7 (count saved), else rating 8 (2n+1 saved)
     public void StartPopupOrder()
     {
         LoadWith(() => GM.dailyrewardchk = Pop.add_displaychk = true, "CurrentStage", 7, "ratestageindex", 7, "Addfreepopupcnt", 4);
@@ -58,7 +58,7 @@ public class WorldMapTests
         Assert.Empty(Popups);
     }
 
-    [Fact] // job 3: a new player's buttons: numbered along the paths, the first open, stars, gold boxes
+    [Fact] // a new player's buttons: numbered along the paths, the first open, stars, gold boxes
     public void NewPlayerButtons()
     {
         Load("StageStar1", 2);
@@ -72,7 +72,7 @@ public class WorldMapTests
         Assert.Equal(100, b[4].gold);
     }
 
-    [Fact] // job 3 rules: stage count, TotalnowStage over finished parts, open/locked sprites by MissionType
+    [Fact] // stage count, TotalnowStage over finished parts, open/locked sprites by MissionType
     public void CountsAndSprites()
     {
         Load("CurrenPart", 1, "CurrentStage", 3);
@@ -83,7 +83,7 @@ public class WorldMapTests
         Assert.Equal(new[] { 18, 25 }, Buttons.Where(s => On(s.cgoldbox)).Select(s => s.StageNumber + 1));
     }
 
-    [Fact] // job 3 rule: a starred last button of a part moves progress into the next part and saves it
+    [Fact] // a starred last button of a part moves progress into the next part and saves it
     public void StarredLastButtonOpensNextPart()
     {
         Load("CurrentStage", 10, "StageStar11", 1);
@@ -94,7 +94,7 @@ public class WorldMapTests
         Near(Buttons[11].transform.position, Map.Character.transform.position);
     }
 
-    [Fact] // job 4: truck and camera at the newest button, the marker when far and its tap back, the owned grade's sprite
+    [Fact] // truck and camera at the newest button, the marker when far and its tap back, the owned grade's sprite
     public void TruckAndCamera()
     {
         Load("CurrenPart", 1, "CurrentStage", 3);
@@ -117,7 +117,7 @@ public class WorldMapTests
         Assert.Equal("2", Map.Character.GetComponent<CarPortTruck>().m_sprIcon.spriteName);
     }
 
-    [Fact] // job 5: the parts around the camera are on, the others off
+    [Fact] // the parts around the camera are on, the others off
     public void PartsAroundCamera()
     {
         Load();
