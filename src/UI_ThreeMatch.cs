@@ -150,17 +150,15 @@ public class UI_ThreeMatch : UI_Base
 
 	public int CurrentTruckGrade;
 
-	private float Start1_Score_Percent;
+	private float Star1_Score_Percent;
 
-	private float Start2_Score_Percent;
+	private float Star2_Score_Percent;
 
-	private float Start3_Gauge_Percent;
+	private float Star3_Gauge_Percent;
 
 	public bool InGameAdsClick = true;
 
 	private bool isCutScene;
-
-	private static Dictionary<string, int> bws;
 
 	/// <summary>
 	/// Kept as the single live screen so other scripts can reach it statically; a later instance
@@ -467,7 +465,6 @@ public class UI_ThreeMatch : UI_Base
 		// Later pieces in one batch start slower: speed is 0.02 - 0.003 * sequence, so sequence 3
 		// gives 0.011, and from sequence 7 on it is clamped to 0 and the piece relies on
 		// acceleration alone.
-		float MiddleTime = sequence;
 		speed -= 0.003f * (float)sequence;
 		if (speed < 0f)
 		{
@@ -512,16 +509,16 @@ public class UI_ThreeMatch : UI_Base
 		}
 		if (ObjectPool.Instance.gameObject.activeInHierarchy)
 		{
-			foreach (UISprite loadedMissionItemTemp in LoadedMissionItemTemps)
+			foreach (UISprite sprite in LoadedMissionItemTemps)
 			{
-				ObjectPool.Instance.Restore(loadedMissionItemTemp.gameObject);
+				ObjectPool.Instance.Restore(sprite.gameObject);
 			}
 			LoadedMissionItemTemps.Clear();
 			return;
 		}
-		foreach (UISprite loadedMissionItemTemp2 in LoadedMissionItemTemps)
+		foreach (UISprite sprite in LoadedMissionItemTemps)
 		{
-			loadedMissionItemTemp2.gameObject.SetActive(value: false);
+			sprite.gameObject.SetActive(value: false);
 		}
 	}
 
@@ -647,8 +644,8 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public IEnumerator Co_BonusTimeEffect(Board board, bool truckbonus)
 	{
-		UnityEngine.Vector3 screepos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
-		UnityEngine.Vector3 uiboardpos = GameManager.Instance.UICamera.ScreenToWorldPoint(screepos);
+		UnityEngine.Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
+		UnityEngine.Vector3 uiboardpos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
 		UnityEngine.Vector3 from;
 		if (truckbonus)
 		{
@@ -721,13 +718,13 @@ public class UI_ThreeMatch : UI_Base
 		// zero here.
 		if (MatchMgr.m_CSD.scoreStar3 != 0L)
 		{
-			Start1_Score_Percent = (float)MatchMgr.m_CSD.scoreStar1 / (float)MatchMgr.m_CSD.scoreStar3;
-			Score1_trm.localPosition = new UnityEngine.Vector3(gaugeLeft + gaugeRange * Start1_Score_Percent + markerOffset, Score1_trm.localPosition.y);
-			Start2_Score_Percent = (float)MatchMgr.m_CSD.scoreStar2 / (float)MatchMgr.m_CSD.scoreStar3;
-			Score2_trm.localPosition = new UnityEngine.Vector3(gaugeLeft + gaugeRange * Start2_Score_Percent + markerOffset, Score2_trm.localPosition.y);
+			Star1_Score_Percent = (float)MatchMgr.m_CSD.scoreStar1 / (float)MatchMgr.m_CSD.scoreStar3;
+			Score1_trm.localPosition = new UnityEngine.Vector3(gaugeLeft + gaugeRange * Star1_Score_Percent + markerOffset, Score1_trm.localPosition.y);
+			Star2_Score_Percent = (float)MatchMgr.m_CSD.scoreStar2 / (float)MatchMgr.m_CSD.scoreStar3;
+			Score2_trm.localPosition = new UnityEngine.Vector3(gaugeLeft + gaugeRange * Star2_Score_Percent + markerOffset, Score2_trm.localPosition.y);
 			// The part of the gauge that star 3 covers: (68 + 60) / 136 ≈ 0.94 in the example, so
 			// reaching star 3 fills 94% of the gauge.
-			Start3_Gauge_Percent = (gaugeWidth / 2f + star3X) / gaugeWidth;
+			Star3_Gauge_Percent = (gaugeWidth / 2f + star3X) / gaugeWidth;
 		}
 	}
 
@@ -742,11 +739,11 @@ public class UI_ThreeMatch : UI_Base
 		});
 		// Stars are only switched on here and never off. ScoreUIInit resets them at stage start.
 		float ratio = (float)score / (float)MatchMgr.m_CSD.scoreStar3;
-		if (ratio >= Start1_Score_Percent)
+		if (ratio >= Star1_Score_Percent)
 		{
 			Star1.SetActive(value: true);
 		}
-		if (ratio >= Start2_Score_Percent)
+		if (ratio >= Star2_Score_Percent)
 		{
 			Star2.SetActive(value: true);
 		}
@@ -754,17 +751,17 @@ public class UI_ThreeMatch : UI_Base
 		{
 			Star3.SetActive(value: true);
 		}
-		ScoreGauge.fillAmount = ratio * Start3_Gauge_Percent;
+		ScoreGauge.fillAmount = ratio * Star3_Gauge_Percent;
 	}
 
 	/// <summary>
-	/// Selects or clears a paid item. It is ignored unless the step type is the first enum value or
+	/// Selects or clears a paid item. It is ignored unless the step type is Normal or
 	/// when the choice is unchanged. Choosing an item with none left opens the buy popup (index 15)
 	/// and keeps the current selection. Switching straight to another item first clears the old one.
 	/// </summary>
 	public void CashItemSelect(CashItem c_item, GameObject obj = null)
 	{
-		if (MatchMgr.m_StepType != 0 || SelectCashItem == c_item)
+		if (MatchMgr.m_StepType != StepType.Normal || SelectCashItem == c_item)
 		{
 			return;
 		}
@@ -793,20 +790,20 @@ public class UI_ThreeMatch : UI_Base
 			UI_Block.SetActive(value: false);
 			MatchMgr.SetTouchState(TouchState.Switching);
 			{
-				UISprite[] componentsInChildren = SelectCashItemObject.GetComponentsInChildren<UISprite>();
-				for (i = 0; i < componentsInChildren.Length; i++)
+				UISprite[] sprites = SelectCashItemObject.GetComponentsInChildren<UISprite>();
+				for (i = 0; i < sprites.Length; i++)
 				{
-					if (componentsInChildren[i].depth >= 1001)
+					if (sprites[i].depth >= 1001)
 					{
-						componentsInChildren[i].depth -= 1001;
+						sprites[i].depth -= 1001;
 					}
 				}
-				UILabel[] componentsInChildren2 = SelectCashItemObject.GetComponentsInChildren<UILabel>();
-				for (i = 0; i < componentsInChildren2.Length; i++)
+				UILabel[] labels = SelectCashItemObject.GetComponentsInChildren<UILabel>();
+				for (i = 0; i < labels.Length; i++)
 				{
-					if (componentsInChildren2[i].depth >= 1001)
+					if (labels[i].depth >= 1001)
 					{
-						componentsInChildren2[i].depth -= 1001;
+						labels[i].depth -= 1001;
 					}
 				}
 				break;
@@ -819,20 +816,20 @@ public class UI_ThreeMatch : UI_Base
 			UI_Block.SetActive(value: true);
 			MatchMgr.SetTouchState(TouchState.CashItemUse);
 			{
-				UISprite[] componentsInChildren = SelectCashItemObject.GetComponentsInChildren<UISprite>();
-				for (i = 0; i < componentsInChildren.Length; i++)
+				UISprite[] sprites = SelectCashItemObject.GetComponentsInChildren<UISprite>();
+				for (i = 0; i < sprites.Length; i++)
 				{
-					if (componentsInChildren[i].depth < 1001)
+					if (sprites[i].depth < 1001)
 					{
-						componentsInChildren[i].depth += 1001;
+						sprites[i].depth += 1001;
 					}
 				}
-				UILabel[] componentsInChildren2 = SelectCashItemObject.GetComponentsInChildren<UILabel>();
-				for (i = 0; i < componentsInChildren2.Length; i++)
+				UILabel[] labels = SelectCashItemObject.GetComponentsInChildren<UILabel>();
+				for (i = 0; i < labels.Length; i++)
 				{
-					if (componentsInChildren2[i].depth < 1001)
+					if (labels[i].depth < 1001)
 					{
-						componentsInChildren2[i].depth += 1001;
+						labels[i].depth += 1001;
 					}
 				}
 				break;
@@ -852,7 +849,7 @@ public class UI_ThreeMatch : UI_Base
 		}
 		// The coroutine receives the item by value before CashItemUseApply resets the selection to
 		// None, so the animation still knows which item was used.
-		StartCoroutine(C0_CashItemUse(board, SelectCashItem));
+		StartCoroutine(Co_CashItemUse(board, SelectCashItem));
 		CashItemUseApply();
 	}
 
@@ -894,7 +891,7 @@ public class UI_ThreeMatch : UI_Base
 		}
 	}
 
-	private IEnumerator C0_CashItemUse(Board board, CashItem c_item)
+	private IEnumerator Co_CashItemUse(Board board, CashItem c_item)
 	{
 		switch (c_item)
 		{
@@ -1032,8 +1029,7 @@ public class UI_ThreeMatch : UI_Base
 		long second = Singleton<TableDataManager>.Instance.m_FreeRewardlist[GameManager.Instance.m_GameData.FreeRewardnowindex].cooltime;
 		// The cooldown end is stored as local-clock ticks, for example a cooltime of 600 gives now
 		// plus 10 minutes.
-		long freecointime = DateTime.Now.AddSeconds(second).Ticks;
-		Singleton<TimeManager>.Instance.m_freecointime = freecointime;
+		Singleton<TimeManager>.Instance.m_freecointime = DateTime.Now.AddSeconds(second).Ticks;
 		string text = Singleton<TimeManager>.Instance.RefreshTimer(Singleton<TimeManager>.Instance.m_freecointime, 3);
 		if (WorldMapUI.instance != null)
 		{
