@@ -86,33 +86,33 @@ public class UI_ThreeMatch : UI_Base
 
 	public List<GameObject> CashItemEffect = new List<GameObject>();
 
-	private UnityEngine.Color32 _orange = new UnityEngine.Color32(byte.MaxValue, (byte)125, (byte)0, byte.MaxValue);
+	private Color32 _orange = new Color32(byte.MaxValue, 125, 0, byte.MaxValue);
 
-	private UnityEngine.Color32 _orange_effect = new UnityEngine.Color32((byte)125, (byte)60, (byte)0, byte.MaxValue);
+	private Color32 _orange_effect = new Color32(125, 60, 0, byte.MaxValue);
 
-	private UnityEngine.Color32 _red = new UnityEngine.Color32(byte.MaxValue, (byte)40, (byte)40, byte.MaxValue);
+	private Color32 _red = new Color32(byte.MaxValue, 40, 40, byte.MaxValue);
 
-	private UnityEngine.Color32 _red_effect = new UnityEngine.Color32((byte)125, (byte)20, (byte)20, byte.MaxValue);
+	private Color32 _red_effect = new Color32(125, 20, 20, byte.MaxValue);
 
-	private UnityEngine.Color32 _yellow = new UnityEngine.Color32(byte.MaxValue, byte.MaxValue, (byte)0, byte.MaxValue);
+	private Color32 _yellow = new Color32(byte.MaxValue, byte.MaxValue, 0, byte.MaxValue);
 
-	private UnityEngine.Color32 _yellow_effect = new UnityEngine.Color32((byte)125, (byte)125, (byte)0, byte.MaxValue);
+	private Color32 _yellow_effect = new Color32(125, 125, 0, byte.MaxValue);
 
-	private UnityEngine.Color32 _purple = new UnityEngine.Color32(byte.MaxValue, (byte)0, byte.MaxValue, byte.MaxValue);
+	private Color32 _purple = new Color32(byte.MaxValue, 0, byte.MaxValue, byte.MaxValue);
 
-	private UnityEngine.Color32 _purple_effect = new UnityEngine.Color32((byte)125, (byte)0, (byte)125, byte.MaxValue);
+	private Color32 _purple_effect = new Color32(125, 0, 125, byte.MaxValue);
 
-	private UnityEngine.Color32 _blue = new UnityEngine.Color32((byte)0, (byte)160, byte.MaxValue, byte.MaxValue);
+	private Color32 _blue = new Color32(0, 160, byte.MaxValue, byte.MaxValue);
 
-	private UnityEngine.Color32 _blue_effect = new UnityEngine.Color32((byte)0, (byte)80, (byte)125, byte.MaxValue);
+	private Color32 _blue_effect = new Color32(0, 80, 125, byte.MaxValue);
 
-	private UnityEngine.Color32 _green = new UnityEngine.Color32((byte)16, (byte)228, (byte)16, byte.MaxValue);
+	private Color32 _green = new Color32(16, 228, 16, byte.MaxValue);
 
-	private UnityEngine.Color32 _green_effect = new UnityEngine.Color32((byte)8, (byte)114, (byte)8, byte.MaxValue);
+	private Color32 _green_effect = new Color32(8, 114, 8, byte.MaxValue);
 
-	private UnityEngine.Color32 _white = UnityEngine.Color.white;
+	private Color32 _white = Color.white;
 
-	private UnityEngine.Color32 _white_effect = new UnityEngine.Color32((byte)56, (byte)58, (byte)58, byte.MaxValue);
+	private Color32 _white_effect = new Color32(56, 58, 58, byte.MaxValue);
 
 	public GameObject PF_GetMissionItem;
 
@@ -180,9 +180,9 @@ public class UI_ThreeMatch : UI_Base
 		List<UILabel> li_Label = new List<UILabel>();
 		for (int i = 0; i < 90; i++)
 		{
-			UILabel label = ObjectPool.Instance.GetObject<UILabel>(PF_ScoreText, base.transform);
+			UILabel label = ObjectPool.Instance.GetObject<UILabel>(PF_ScoreText, transform);
 			// Pooled labels start at zero scale so this warm-up batch never shows on screen.
-			label.transform.localScale = UnityEngine.Vector3.zero;
+			label.transform.localScale = Vector3.zero;
 			li_Label.Add(label);
 		}
 		Sequence sequence = DOTween.Sequence();
@@ -219,7 +219,7 @@ public class UI_ThreeMatch : UI_Base
 
 	public override void StartUI()
 	{
-		ThreeMatch_Obj.SetActive(value: true);
+		ThreeMatch_Obj.SetActive(true);
 		GameMgr = GameManager.Instance;
 		MatchMgr = MatchManager.Instance;
 	}
@@ -228,7 +228,7 @@ public class UI_ThreeMatch : UI_Base
 	{
 		if (ThreeMatch_Obj != null)
 		{
-			ThreeMatch_Obj.SetActive(value: false);
+			ThreeMatch_Obj.SetActive(false);
 		}
 	}
 
@@ -316,9 +316,9 @@ public class UI_ThreeMatch : UI_Base
 		{
 			CurrentTruckGrade = GameMgr.FreeUseTruckGrade;
 			m_TruckSprite.spriteName = GameMgr.FreeUseTruckGrade.ToString();
-			FreeTruckLabel.gameObject.SetActive(value: true);
+			FreeTruckLabel.gameObject.SetActive(true);
 			FreeTruckLabel.text = "X" + GameMgr.FreeUsecnt;
-			FreeTruckLabel.transform.localScale = new UnityEngine.Vector3(2f, 2f, 2f);
+			FreeTruckLabel.transform.localScale = new Vector3(2f, 2f, 2f);
 			Tweener tweener = FreeTruckLabel.transform.DOScale(1f, 1f);
 			tweener.SetDelay(0.2f);
 			tweener.SetEase(Ease.OutBack);
@@ -338,7 +338,7 @@ public class UI_ThreeMatch : UI_Base
 		{
 			CurrentTruckGrade = GameMgr.m_GameData.MyFoodTruckData.m_MyFoodTruckGrade;
 			m_TruckSprite.spriteName = GameMgr.m_GameData.MyFoodTruckData.m_MyFoodTruckGrade.ToString();
-			FreeTruckLabel.gameObject.SetActive(value: false);
+			FreeTruckLabel.gameObject.SetActive(false);
 		}
 		m_TruckSprite.MakePixelPerfect();
 		CashItemInit();
@@ -350,8 +350,8 @@ public class UI_ThreeMatch : UI_Base
 		CashUseCnt[0] = 0;
 		CashUseCnt[1] = 0;
 		CashUseCnt[2] = 0;
-		UI_Block.SetActive(value: false);
-		UI_JellyMonText.SetActive(value: false);
+		UI_Block.SetActive(false);
+		UI_JellyMonText.SetActive(false);
 		ClearMissionItemAnim();
 		// SelectCashItem already starts as None, so this call returns early and never reads the
 		// null button object on the first stage.
@@ -370,7 +370,7 @@ public class UI_ThreeMatch : UI_Base
 		}
 		for (int j = 0; j < CashItemCovers.Count; j++)
 		{
-			CashItemEffect[j].SetActive(value: false);
+			CashItemEffect[j].SetActive(false);
 		}
 	}
 
@@ -380,8 +380,8 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public void TutorialCashItemInit(int index)
 	{
-		CashItemEffect[index].SetActive(value: true);
-		CashItemCovers[index].SetActive(value: false);
+		CashItemEffect[index].SetActive(true);
+		CashItemCovers[index].SetActive(false);
 		CashItemUpdate(index);
 	}
 
@@ -400,11 +400,11 @@ public class UI_ThreeMatch : UI_Base
 		}
 		for (int i = 0; i < m_ListGoalItem.Count; i++)
 		{
-			m_ListGoalItem[i].gameObject.SetActive(value: false);
+			m_ListGoalItem[i].gameObject.SetActive(false);
 		}
 		for (int j = 0; j < listInfo.Count; j++)
 		{
-			m_ListGoalItem[j].gameObject.SetActive(value: true);
+			m_ListGoalItem[j].gameObject.SetActive(true);
 			m_ListGoalItem[j].SetInfo(listInfo[j], j, listInfo.Count);
 		}
 	}
@@ -448,43 +448,43 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public IEnumerator GetMissionItemAnim(GameObject target, int index, MissionKind kind, int sequence, bool scale, Action action)
 	{
-		UISprite sr = ObjectPool.Instance.GetObject<UISprite>(PF_GetMissionItem, base.transform);
-		sr.transform.localScale = UnityEngine.Vector3.one;
+		UISprite sr = ObjectPool.Instance.GetObject<UISprite>(PF_GetMissionItem, transform);
+		sr.transform.localScale = Vector3.one;
 		sr.spriteName = GoalItem.GetMissionSpriteName(kind);
 		LoadedMissionItemTemps.Add(sr);
 		// Converts the position from board camera space to UI camera space through screen
 		// coordinates, because the two cameras differ.
-		UnityEngine.Vector3 FirstPos = GameManager.Instance.MatchCamera.WorldToScreenPoint(target.transform.position);
+		Vector3 FirstPos = GameManager.Instance.MatchCamera.WorldToScreenPoint(target.transform.position);
 		FirstPos = GameManager.Instance.UICamera.ScreenToWorldPoint(FirstPos);
 		FirstPos.z = 0f;
-		UnityEngine.Vector3 EndPos = m_ListGoalItem[index].transform.position;
-		UnityEngine.Vector3 MiddlePos = new UnityEngine.Vector3(0.9f, (FirstPos.y + EndPos.y) * 0.5f);
+		Vector3 EndPos = m_ListGoalItem[index].transform.position;
+		Vector3 MiddlePos = new Vector3(0.9f, (FirstPos.y + EndPos.y) * 0.5f);
 		float speed = 0.02f;
 		float Delta = 0f;
 		float accel = 0f;
 		// Later pieces in one batch start slower: speed is 0.02 - 0.003 * sequence, so sequence 3
 		// gives 0.011, and from sequence 7 on it is clamped to 0 and the piece relies on
 		// acceleration alone.
-		speed -= 0.003f * (float)sequence;
+		speed -= 0.003f * sequence;
 		if (speed < 0f)
 		{
 			speed = 0f;
 		}
-		sr.transform.localEulerAngles = UnityEngine.Vector3.zero;
+		sr.transform.localEulerAngles = Vector3.zero;
 		sr.transform.position = FirstPos;
 		if (scale)
 		{
 			sr.transform.DOScale(1.5f, 0.2f).SetLoops(2, LoopType.Yoyo);
-			yield return new UnityEngine.WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(0.2f);
 		}
 		while (true)
 		{
 			// Delta advances once per frame, not per second, so flight time depends on frame rate.
 			// One full spin happens across the trip because rotation is 360 * Delta.
-			accel = UnityEngine.Time.deltaTime * 0.01f;
+			accel = Time.deltaTime * 0.01f;
 			speed += accel;
 			Delta += speed;
-			sr.transform.localEulerAngles = new UnityEngine.Vector3(0f, 0f, 360f * Delta);
+			sr.transform.localEulerAngles = new Vector3(0f, 0f, 360f * Delta);
 			sr.transform.position = Bezier.Bezier2(FirstPos, MiddlePos, EndPos, Delta);
 			if (Delta > 1f)
 			{
@@ -518,7 +518,7 @@ public class UI_ThreeMatch : UI_Base
 		}
 		foreach (UISprite sprite in LoadedMissionItemTemps)
 		{
-			sprite.gameObject.SetActive(value: false);
+			sprite.gameObject.SetActive(false);
 		}
 	}
 
@@ -526,9 +526,9 @@ public class UI_ThreeMatch : UI_Base
 	/// Shows a floating score at a board position, tinted by color. It pops in over 0.8 s, rises
 	/// after 0.5 s, fades after 0.7 s, and returns to the pool after the 2 s hold ends.
 	/// </summary>
-	public void ScoreText(int Score, UnityEngine.Vector3 pos, ColorType type)
+	public void ScoreText(int Score, Vector3 pos, ColorType type)
 	{
-		UILabel label = ObjectPool.Instance.GetObject<UILabel>(PF_ScoreText, base.transform);
+		UILabel label = ObjectPool.Instance.GetObject<UILabel>(PF_ScoreText, transform);
 		label.text = Score.ToString();
 		switch (type)
 		{
@@ -561,16 +561,16 @@ public class UI_ThreeMatch : UI_Base
 			label.effectColor = _white_effect;
 			break;
 		}
-		UnityEngine.Vector3 screenPoint = GameManager.Instance.MatchCamera.WorldToScreenPoint(pos);
-		UnityEngine.Vector3 vector = GameManager.Instance.UICamera.ScreenToWorldPoint(screenPoint);
-		label.transform.position = new UnityEngine.Vector3(vector.x, vector.y);
-		label.transform.localScale = UnityEngine.Vector3.zero;
+		Vector3 screenPoint = GameManager.Instance.MatchCamera.WorldToScreenPoint(pos);
+		Vector3 vector = GameManager.Instance.UICamera.ScreenToWorldPoint(screenPoint);
+		label.transform.position = new Vector3(vector.x, vector.y);
+		label.transform.localScale = Vector3.zero;
 		Sequence sequence = DOTween.Sequence();
 		sequence.Append(label.transform.DOScale(1.2f, 0.5f).SetEase(Ease.OutCubic));
 		sequence.Append(label.transform.DOScale(1f, 0.3f).SetEase(Ease.Linear));
 		sequence.AppendInterval(2f);
 		sequence.Insert(0.5f, label.transform.DOMoveY(vector.y + 0.1f, 0.4f).SetEase(Ease.OutQuad));
-		sequence.Insert(0.7f, DOTween.ToAlpha(() => label.color, delegate(UnityEngine.Color _color)
+		sequence.Insert(0.7f, DOTween.ToAlpha(() => label.color, delegate(Color _color)
 		{
 			label.color = _color;
 		}, 0f, 0.3f));
@@ -588,7 +588,7 @@ public class UI_ThreeMatch : UI_Base
 	{
 		if (combo > 3)
 		{
-			Text_Ani text_Ani = ObjectPool.Instance.GetObject<Text_Ani>(PF_ComboText, base.transform);
+			Text_Ani text_Ani = ObjectPool.Instance.GetObject<Text_Ani>(PF_ComboText, transform);
 			switch (combo)
 			{
 			case 4:
@@ -621,7 +621,7 @@ public class UI_ThreeMatch : UI_Base
 
 	public void ShufflingText()
 	{
-		Text_Ani text_Ani = ObjectPool.Instance.GetObject<Text_Ani>(PF_ComboText, base.transform);
+		Text_Ani text_Ani = ObjectPool.Instance.GetObject<Text_Ani>(PF_ComboText, transform);
 		text_Ani.SetTextAni(6);
 	}
 
@@ -632,8 +632,8 @@ public class UI_ThreeMatch : UI_Base
 		{
 			Stage.text = Stage.text + " LeftMove : " + MatchMgr.m_CSD.limit_Move;
 		}
-		EffectRestore effect = ObjectPool.Instance.GetObject<EffectRestore>(PF_BonusTime, base.transform);
-		effect.transform.localScale = UnityEngine.Vector3.one;
+		EffectRestore effect = ObjectPool.Instance.GetObject<EffectRestore>(PF_BonusTime, transform);
+		effect.transform.localScale = Vector3.one;
 		effect.SetRestoreTime(1.1f);
 	}
 
@@ -644,9 +644,9 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public IEnumerator Co_BonusTimeEffect(Board board, bool truckbonus)
 	{
-		UnityEngine.Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
-		UnityEngine.Vector3 uiboardpos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
-		UnityEngine.Vector3 from;
+		Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
+		Vector3 uiboardpos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
+		Vector3 from;
 		if (truckbonus)
 		{
 			from = TruckPoint.position;
@@ -655,36 +655,36 @@ public class UI_ThreeMatch : UI_Base
 		{
 			from = MoveLabel.transform.position;
 		}
-		UnityEngine.Vector3 to = new UnityEngine.Vector3(uiboardpos.x, uiboardpos.y, 0f);
-		ParticleManager obj = ObjectPool.Instance.GetObject<ParticleManager>(PF_BonusCircle, base.transform);
+		Vector3 to = new Vector3(uiboardpos.x, uiboardpos.y, 0f);
+		ParticleManager obj = ObjectPool.Instance.GetObject<ParticleManager>(PF_BonusCircle, transform);
 		obj.Play(from);
-		GameObject bonusStar = ObjectPool.Instance.GetObject(PF_BonusStar, base.transform);
-		bonusStar.gameObject.SetActive(value: true);
-		bonusStar.transform.localScale = UnityEngine.Vector3.one;
+		GameObject bonusStar = ObjectPool.Instance.GetObject(PF_BonusStar, transform);
+		bonusStar.SetActive(true);
+		bonusStar.transform.localScale = Vector3.one;
 		bonusStar.transform.position = from;
-		UnityEngine.Vector3 dir = (to - from).normalized;
+		Vector3 dir = (to - from).normalized;
 		float time = 0f;
 		while (time < 0.5f)
 		{
-			yield return new UnityEngine.WaitForEndOfFrame();
-			time += UnityEngine.Time.deltaTime;
+			yield return new WaitForEndOfFrame();
+			time += Time.deltaTime;
 			if (bonusStar.transform.position.y <= to.y)
 			{
 				bonusStar.transform.position = to;
 				break;
 			}
-			bonusStar.transform.localEulerAngles += new UnityEngine.Vector3(0f, 0f, 10f);
+			bonusStar.transform.localEulerAngles += new Vector3(0f, 0f, 10f);
 			// Moves at the speed field, 4 units per second, so a far cell may not be reached
 			// before the 0.5 s limit.
-			bonusStar.transform.position += dir * speed * UnityEngine.Time.deltaTime;
+			bonusStar.transform.position += dir * speed * Time.deltaTime;
 		}
-		yield return new UnityEngine.WaitForEndOfFrame();
+		yield return new WaitForEndOfFrame();
 	}
 
 	public void MoveWarning()
 	{
-		GameObject warning = ObjectPool.Instance.GetObject(PF_MoveWarning, base.transform);
-		warning.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
+		GameObject warning = ObjectPool.Instance.GetObject(PF_MoveWarning, transform);
+		warning.transform.localScale = new Vector3(1f, 1f, 1f);
 		Invoke("MoveWarning_Sound", 0.5f);
 	}
 
@@ -704,14 +704,14 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public void ScoreUIInit()
 	{
-		Star1.SetActive(value: false);
-		Star2.SetActive(value: false);
-		Star3.SetActive(value: false);
+		Star1.SetActive(false);
+		Star2.SetActive(false);
+		Star3.SetActive(false);
 		ScoreGauge.fillAmount = 0f;
 		ScoreLabel.text = "0";
 		float gaugeWidth = 136f;
 		float markerOffset = 3f;
-		float gaugeLeft = (0f - gaugeWidth) / 2f;
+		float gaugeLeft = -gaugeWidth / 2f;
 		float star3X = Score3_trm.localPosition.x - markerOffset;
 		float gaugeRange = star3X - gaugeLeft;
 		// The percentages keep their old values when star 3 is zero, which avoids a division by
@@ -719,9 +719,9 @@ public class UI_ThreeMatch : UI_Base
 		if (MatchMgr.m_CSD.scoreStar3 != 0L)
 		{
 			Star1_Score_Percent = (float)MatchMgr.m_CSD.scoreStar1 / (float)MatchMgr.m_CSD.scoreStar3;
-			Score1_trm.localPosition = new UnityEngine.Vector3(gaugeLeft + gaugeRange * Star1_Score_Percent + markerOffset, Score1_trm.localPosition.y);
+			Score1_trm.localPosition = new Vector3(gaugeLeft + gaugeRange * Star1_Score_Percent + markerOffset, Score1_trm.localPosition.y);
 			Star2_Score_Percent = (float)MatchMgr.m_CSD.scoreStar2 / (float)MatchMgr.m_CSD.scoreStar3;
-			Score2_trm.localPosition = new UnityEngine.Vector3(gaugeLeft + gaugeRange * Star2_Score_Percent + markerOffset, Score2_trm.localPosition.y);
+			Score2_trm.localPosition = new Vector3(gaugeLeft + gaugeRange * Star2_Score_Percent + markerOffset, Score2_trm.localPosition.y);
 			// The part of the gauge that star 3 covers: (68 + 60) / 136 ≈ 0.94 in the example, so
 			// reaching star 3 fills 94% of the gauge.
 			Star3_Gauge_Percent = (gaugeWidth / 2f + star3X) / gaugeWidth;
@@ -741,15 +741,15 @@ public class UI_ThreeMatch : UI_Base
 		float ratio = (float)score / (float)MatchMgr.m_CSD.scoreStar3;
 		if (ratio >= Star1_Score_Percent)
 		{
-			Star1.SetActive(value: true);
+			Star1.SetActive(true);
 		}
 		if (ratio >= Star2_Score_Percent)
 		{
-			Star2.SetActive(value: true);
+			Star2.SetActive(true);
 		}
 		if (ratio >= 1f)
 		{
-			Star3.SetActive(value: true);
+			Star3.SetActive(true);
 		}
 		ScoreGauge.fillAmount = ratio * Star3_Gauge_Percent;
 	}
@@ -787,7 +787,7 @@ public class UI_ThreeMatch : UI_Base
 		// Clearing the selection hides the blocker and lowers the item button's widgets by 1001
 		// again. The checks stop a depth from being lowered twice.
 		case CashItem.None:
-			UI_Block.SetActive(value: false);
+			UI_Block.SetActive(false);
 			MatchMgr.SetTouchState(TouchState.Switching);
 			{
 				UISprite[] sprites = SelectCashItemObject.GetComponentsInChildren<UISprite>();
@@ -813,7 +813,7 @@ public class UI_ThreeMatch : UI_Base
 		case CashItem.Hammer:
 		case CashItem.Bomb:
 		case CashItem.Lightning:
-			UI_Block.SetActive(value: true);
+			UI_Block.SetActive(true);
 			MatchMgr.SetTouchState(TouchState.CashItemUse);
 			{
 				UISprite[] sprites = SelectCashItemObject.GetComponentsInChildren<UISprite>();
@@ -864,7 +864,7 @@ public class UI_ThreeMatch : UI_Base
 		CashItemUpdate((int)SelectCashItem);
 		if (CashItemEffect[(int)SelectCashItem].activeInHierarchy)
 		{
-			CashItemEffect[(int)SelectCashItem].SetActive(value: false);
+			CashItemEffect[(int)SelectCashItem].SetActive(false);
 		}
 		CashItemSelect(CashItem.None);
 	}
@@ -875,18 +875,18 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public void CashItemUpdate(int index)
 	{
-		List_CashItemLabel[index].gameObject.SetActive(value: false);
-		List_CashItemPlus[index].gameObject.SetActive(value: false);
+		List_CashItemLabel[index].gameObject.SetActive(false);
+		List_CashItemPlus[index].gameObject.SetActive(false);
 		if (!CashItemCovers[index].gameObject.activeSelf)
 		{
 			if (GameMgr.m_GameData.MyItemCnt[index] > 0)
 			{
-				List_CashItemLabel[index].gameObject.SetActive(value: true);
+				List_CashItemLabel[index].gameObject.SetActive(true);
 				List_CashItemLabel[index].text = GameMgr.m_GameData.MyItemCnt[index].ToString();
 			}
 			else
 			{
-				List_CashItemPlus[index].gameObject.SetActive(value: true);
+				List_CashItemPlus[index].gameObject.SetActive(true);
 			}
 		}
 	}
@@ -933,14 +933,14 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public IEnumerator Co_Hammer_Scene(Board board, Action ability)
 	{
-		UnityEngine.Animation anim = ObjectPool.Instance.GetObject<UnityEngine.Animation>(PF_Cash_Hammer, base.transform);
-		anim.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
-		UnityEngine.Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
-		UnityEngine.Vector3 uipos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
-		anim.transform.position = new UnityEngine.Vector3(uipos.x, uipos.y, 0f);
-		anim.transform.localPosition += new UnityEngine.Vector3(200f, -100f, 0f);
+		Animation anim = ObjectPool.Instance.GetObject<Animation>(PF_Cash_Hammer, transform);
+		anim.transform.localScale = new Vector3(1f, 1f, 1f);
+		Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
+		Vector3 uipos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
+		anim.transform.position = new Vector3(uipos.x, uipos.y, 0f);
+		anim.transform.localPosition += new Vector3(200f, -100f, 0f);
 		anim.Play();
-		yield return new UnityEngine.WaitForSeconds(0.55f);
+		yield return new WaitForSeconds(0.55f);
 		ability();
 		while (anim.isPlaying)
 		{
@@ -955,28 +955,28 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public IEnumerator Co_Bomb_Scene(Board board, Action ability)
 	{
-		UnityEngine.Animation anim = ObjectPool.Instance.GetObject<UnityEngine.Animation>(PF_Cash_Bomb, base.transform);
-		anim.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
-		UnityEngine.Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
-		UnityEngine.Vector3 uipos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
-		anim.transform.position = new UnityEngine.Vector3(uipos.x, uipos.y, 0f);
-		anim.transform.localPosition += new UnityEngine.Vector3(0f, 15f, 0f);
+		Animation anim = ObjectPool.Instance.GetObject<Animation>(PF_Cash_Bomb, transform);
+		anim.transform.localScale = new Vector3(1f, 1f, 1f);
+		Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
+		Vector3 uipos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
+		anim.transform.position = new Vector3(uipos.x, uipos.y, 0f);
+		anim.transform.localPosition += new Vector3(0f, 15f, 0f);
 		anim.Play();
-		yield return new UnityEngine.WaitForSeconds(0.35f);
+		yield return new WaitForSeconds(0.35f);
 		ability();
 		ObjectPool.Instance.Restore(anim.gameObject);
 	}
 
 	public IEnumerator Co_Thunder_Scene(Board board, Action ability)
 	{
-		UnityEngine.Animation anim = ObjectPool.Instance.GetObject<UnityEngine.Animation>(PF_Cash_Thunder, base.transform);
-		anim.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
-		UnityEngine.Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
-		UnityEngine.Vector3 uipos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
-		anim.transform.position = new UnityEngine.Vector3(uipos.x, uipos.y, 0f);
-		anim.transform.localPosition += new UnityEngine.Vector3(0f, 15f, 0f);
+		Animation anim = ObjectPool.Instance.GetObject<Animation>(PF_Cash_Thunder, transform);
+		anim.transform.localScale = new Vector3(1f, 1f, 1f);
+		Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
+		Vector3 uipos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
+		anim.transform.position = new Vector3(uipos.x, uipos.y, 0f);
+		anim.transform.localPosition += new Vector3(0f, 15f, 0f);
 		anim.Play();
-		yield return new UnityEngine.WaitForSeconds(0.35f);
+		yield return new WaitForSeconds(0.35f);
 		ability();
 		ObjectPool.Instance.Restore(anim.gameObject);
 	}
@@ -991,10 +991,10 @@ public class UI_ThreeMatch : UI_Base
 		{
 			if (Singleton<TimeManager>.Instance.freecoinchk)
 			{
-				freecoin.GetComponent<Animator>().SetBool("IDLE_STOP", value: true);
-				freecoin.GetComponent<Animator>().SetBool("IDLE_ANI", value: false);
-				freecoineffect.gameObject.SetActive(value: false);
-				freecointime.gameObject.SetActive(value: true);
+				freecoin.GetComponent<Animator>().SetBool("IDLE_STOP", true);
+				freecoin.GetComponent<Animator>().SetBool("IDLE_ANI", false);
+				freecoineffect.gameObject.SetActive(false);
+				freecointime.gameObject.SetActive(true);
 			}
 			else
 			{
@@ -1003,19 +1003,19 @@ public class UI_ThreeMatch : UI_Base
 		}
 		else
 		{
-			freecoin.GetComponent<Animator>().SetBool("IDLE_STOP", value: true);
-			freecoin.GetComponent<Animator>().SetBool("IDLE_ANI", value: false);
-			freecoineffect.gameObject.SetActive(value: false);
+			freecoin.GetComponent<Animator>().SetBool("IDLE_STOP", true);
+			freecoin.GetComponent<Animator>().SetBool("IDLE_ANI", false);
+			freecoineffect.gameObject.SetActive(false);
 		}
 	}
 
 	public void VideoRewardResultSetting()
 	{
 		Singleton<TimeManager>.Instance.freecoinchk = true;
-		freecoin.GetComponent<Animator>().SetBool("IDLE_STOP", value: true);
-		freecoin.GetComponent<Animator>().SetBool("IDLE_ANI", value: false);
-		freecoineffect.gameObject.SetActive(value: false);
-		freecointime.gameObject.SetActive(value: true);
+		freecoin.GetComponent<Animator>().SetBool("IDLE_STOP", true);
+		freecoin.GetComponent<Animator>().SetBool("IDLE_ANI", false);
+		freecoineffect.gameObject.SetActive(false);
+		freecointime.gameObject.SetActive(true);
 	}
 
 	/// <summary>
@@ -1059,10 +1059,10 @@ public class UI_ThreeMatch : UI_Base
 
 	public void freecoindisplay()
 	{
-		freecoin.GetComponent<Animator>().SetBool("IDLE_ANI", value: true);
-		freecoin.GetComponent<Animator>().SetBool("IDLE_STOP", value: false);
-		freecoineffect.gameObject.SetActive(value: true);
-		freecointime.gameObject.SetActive(value: false);
+		freecoin.GetComponent<Animator>().SetBool("IDLE_ANI", true);
+		freecoin.GetComponent<Animator>().SetBool("IDLE_STOP", false);
+		freecoineffect.gameObject.SetActive(true);
+		freecointime.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -1137,14 +1137,14 @@ public class UI_ThreeMatch : UI_Base
 		isCutScene = true;
 		// Touch stays off until the truck starts its return run, where Switching is restored.
 		MatchMgr.SetTouchState(TouchState.NotTouch);
-		m_TruckSprite.GetComponent<UnityEngine.Animation>().Stop();
+		m_TruckSprite.GetComponent<Animation>().Stop();
 		Sequence seq = DOTween.Sequence();
 		float _movetime1 = 0.7f;
 		seq.Append(m_TruckSprite.transform.DOLocalMoveX(-400f, _movetime1).SetEase(Ease.InQuart));
 		seq.AppendCallback(delegate
 		{
-			m_TruckSprite.transform.localPosition = new UnityEngine.Vector3(400f, -380f);
-			m_TruckSprite.transform.localScale = new UnityEngine.Vector3(1.5f, 1.5f, 1.5f);
+			m_TruckSprite.transform.localPosition = new Vector3(400f, -380f);
+			m_TruckSprite.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 		});
 		seq.AppendInterval(0.01f);
 		float _movetime2 = 0.5f;
@@ -1174,8 +1174,8 @@ public class UI_ThreeMatch : UI_Base
 		seq.Append(m_TruckSprite.transform.DOLocalMoveX(-450f, _movetime3).SetEase(Ease.InQuart));
 		seq.AppendCallback(delegate
 		{
-			m_TruckSprite.transform.localPosition = new UnityEngine.Vector3(350f, 0f);
-			m_TruckSprite.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
+			m_TruckSprite.transform.localPosition = new Vector3(350f, 0f);
+			m_TruckSprite.transform.localScale = new Vector3(1f, 1f, 1f);
 			MatchMgr.SetTouchState(TouchState.Switching);
 		});
 		seq.AppendInterval(0.01f);
@@ -1183,13 +1183,13 @@ public class UI_ThreeMatch : UI_Base
 		seq.Append(m_TruckSprite.transform.DOLocalMoveX(0f, _movetime4).SetEase(Ease.OutQuart));
 		seq.AppendCallback(delegate
 		{
-			m_TruckSprite.GetComponent<UnityEngine.Animation>().Play();
+			m_TruckSprite.GetComponent<Animation>().Play();
 			isCutScene = false;
 		});
 		// This waits only for the four moves, about 2.2 s. The sequence also has 1.02 s of
 		// intervals, so the coroutine ends before the cut-scene does, and isCutScene stays set
 		// until the final callback.
-		yield return new UnityEngine.WaitForSeconds(_movetime1 + _movetime2 + _movetime3 + _movetime4);
+		yield return new WaitForSeconds(_movetime1 + _movetime2 + _movetime3 + _movetime4);
 	}
 
 	/// <summary>
@@ -1198,24 +1198,24 @@ public class UI_ThreeMatch : UI_Base
 	/// </summary>
 	public IEnumerator FoodTruck_MovePlus(int starcnt)
 	{
-		UnityEngine.Vector3 startpos = TruckPoint.position;
-		UnityEngine.Vector3 Despos = MoveLabel.transform.position;
+		Vector3 startpos = TruckPoint.position;
+		Vector3 Despos = MoveLabel.transform.position;
 		// Launches are spread so that all stars leave within 0.5 s, for example 4 stars go out
 		// 0.125 s apart.
-		float delta = 0.5f / (float)starcnt;
+		float delta = 0.5f / starcnt;
 		for (int i = 0; i < starcnt; i++)
 		{
-			ParticleManager obj = ObjectPool.Instance.GetObject<ParticleManager>(PF_BonusCircle, base.transform);
+			ParticleManager obj = ObjectPool.Instance.GetObject<ParticleManager>(PF_BonusCircle, transform);
 			obj.Play(startpos);
-			GameObject bonusStar = ObjectPool.Instance.GetObject(PF_BonusStar, base.transform);
-			bonusStar.gameObject.SetActive(value: true);
-			bonusStar.transform.localScale = UnityEngine.Vector3.one;
+			GameObject bonusStar = ObjectPool.Instance.GetObject(PF_BonusStar, transform);
+			bonusStar.SetActive(true);
+			bonusStar.transform.localScale = Vector3.one;
 			bonusStar.transform.position = startpos;
-			UnityEngine.Vector3 _dir = (Despos - startpos).normalized;
-			UnityEngine.Vector3 OrthoVector = UnityEngine.Vector3.zero;
+			Vector3 _dir = (Despos - startpos).normalized;
+			Vector3 OrthoVector = Vector3.zero;
 			// With a zero second vector, OrthoNormalize produces some unit vector perpendicular to
 			// the flight direction.
-			UnityEngine.Vector3.OrthoNormalize(ref _dir, ref OrthoVector);
+			Vector3.OrthoNormalize(ref _dir, ref OrthoVector);
 			// The sideways offset is OrthoVector divided by 8, 16 or 24. It is flipped on even
 			// stars so that neighbors bow to opposite sides, and it is taken back over the last
 			// 0.4 s.
@@ -1226,14 +1226,14 @@ public class UI_ThreeMatch : UI_Base
 			}
 			Sequence seq = DOTween.Sequence();
 			seq.Append(bonusStar.transform.DOBlendableMoveBy(Despos - startpos, 0.5f)).SetEase(Ease.Linear);
-			seq.Insert(0f, bonusStar.transform.DOBlendableMoveBy(OrthoVector / (float)ran, 0.1f));
-			seq.Insert(0.1f, bonusStar.transform.DOBlendableMoveBy(-OrthoVector / (float)ran, 0.4f));
+			seq.Insert(0f, bonusStar.transform.DOBlendableMoveBy(OrthoVector / ran, 0.1f));
+			seq.Insert(0.1f, bonusStar.transform.DOBlendableMoveBy(-OrthoVector / ran, 0.4f));
 			seq.OnComplete(delegate
 			{
 				MissionManager.Instance.MoveAddCnt(MissionManager.MoveAddType.TruckStat);
 				SoundManager.Instance.PlayEffect("tm");
 			});
-			yield return new UnityEngine.WaitForSeconds(delta);
+			yield return new WaitForSeconds(delta);
 		}
 	}
 
@@ -1252,17 +1252,17 @@ public class UI_ThreeMatch : UI_Base
 		if (truckinfo.scoreplus > 0)
 		{
 			ing = true;
-			m_TruckSprite.GetComponent<UnityEngine.Animation>().Play();
+			m_TruckSprite.GetComponent<Animation>().Play();
 			TruckAbilityText(TruckAbilityType.ScorePlus);
-			yield return new UnityEngine.WaitForSeconds(0.5f);
-			UnityEngine.Vector3 startpos = TruckPoint.position;
-			UnityEngine.Vector3 Despos = ScoreLabel.transform.position;
-			ParticleManager obj = ObjectPool.Instance.GetObject<ParticleManager>(PF_BonusCircle, base.transform);
+			yield return new WaitForSeconds(0.5f);
+			Vector3 startpos = TruckPoint.position;
+			Vector3 Despos = ScoreLabel.transform.position;
+			ParticleManager obj = ObjectPool.Instance.GetObject<ParticleManager>(PF_BonusCircle, transform);
 			obj.Play(startpos);
 			UILabel label = ObjectPool.Instance.GetObject<UILabel>(PF_TruckText, TruckPoint);
 			label.transform.position = startpos;
-			label.transform.localPosition += new UnityEngine.Vector3(0f, -50f);
-			label.transform.localScale = UnityEngine.Vector3.zero;
+			label.transform.localPosition += new Vector3(0f, -50f);
+			label.transform.localScale = Vector3.zero;
 			label.text = truckinfo.scoreplus.ToString();
 			Sequence seq = DOTween.Sequence();
 			seq.Append(label.transform.DOScale(1.5f, 0.3f).SetEase(Ease.OutCubic));
@@ -1302,21 +1302,21 @@ public class UI_ThreeMatch : UI_Base
 	public void TruckAbilityText(TruckAbilityType type)
 	{
 		SoundManager.Instance.PlayEffect("plus");
-		Anim_Text animText = ObjectPool.Instance.GetObject<Anim_Text>(PF_Anim_Text, base.transform);
-		animText.transform.localScale = new UnityEngine.Vector3(1.3f, 1.3f, 1.3f);
+		Anim_Text animText = ObjectPool.Instance.GetObject<Anim_Text>(PF_Anim_Text, transform);
+		animText.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
 		animText.transform.position = m_TruckSprite.transform.position;
 		switch (type)
 		{
 		case TruckAbilityType.MovePlus:
-			animText.transform.localPosition += new UnityEngine.Vector3(0f, 300f);
+			animText.transform.localPosition += new Vector3(0f, 300f);
 			animText.SetSprite("move plus");
 			break;
 		case TruckAbilityType.ScorePlus:
-			animText.transform.localPosition += new UnityEngine.Vector3(0f, 80f);
+			animText.transform.localPosition += new Vector3(0f, 80f);
 			animText.SetSprite("score plus");
 			break;
 		case TruckAbilityType.BonusPlus:
-			animText.transform.localPosition += new UnityEngine.Vector3(0f, 300f);
+			animText.transform.localPosition += new Vector3(0f, 300f);
 			animText.SetSprite("bonus plus");
 			break;
 		}
