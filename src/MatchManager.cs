@@ -120,7 +120,7 @@ public class MatchManager : MonoBehaviour
                     stars++;
                 }
             }
-            StageItemManager.Instance.StageSartSetting(stars);
+            StageItemManager.Instance.StageStarSetting(stars);
             if (StageItemManager.Instance.nowplaystage == StageItemManager.Instance.TotalnowStage)
             {
                 GameManager.Instance.newstageclear = true;

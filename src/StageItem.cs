@@ -33,7 +33,7 @@ public class StageItem : MonoBehaviour
 
     // Keeps the stars when they beat the saved best, adds the gain to the player's total and
     // shows the best.
-    public void aquiredStarSetting(int cnt)
+    public void acquiredStarSetting(int cnt)
     {
         GameData data = GameManager.Instance.m_GameData;
         StageSaveData save = data.SSD_GetData(StageNumber + 1);

@@ -206,7 +206,7 @@ public class StageItemManager : MonoBehaviour
                     stageItem.transform.parent = part[i].transform;
                     // controlPoints are relative to their MotionPath, so the path's local offset
                     // is added; this assumes part[i] and the path share the same parent space.
-                    stageItem.gameObject.transform.localPosition = motionPath[i].controlPoints[j] + motionPath[i].transform.localPosition;
+                    stageItem.transform.localPosition = motionPath[i].controlPoints[j] + motionPath[i].transform.localPosition;
                     // StageNumber is zero-based over the whole map, while table, mission and save
                     // lookups use StageNumber + 1.
                     stageItem.StageNumber = Stagecnt;
@@ -360,7 +360,7 @@ public class StageItemManager : MonoBehaviour
         arrivedeffect.gameObject.SetActive(false);
         arrivedeffect.Stop();
         MyBestFoodTruckSetting();
-        laststageitemhck();
+        laststageitemchk();
         // After a fresh clear without playExitchk, parts are set once and the truck indicator is
         // not polled, since the truck moves on to the next stage next.
         if (GameManager.Instance.newstageclear)
@@ -384,7 +384,7 @@ public class StageItemManager : MonoBehaviour
 
     }
 
-    public void laststageitemhck()
+    public void laststageitemchk()
     {
         laststagechk = false;
 
@@ -464,12 +464,11 @@ public class StageItemManager : MonoBehaviour
         // Clamped to the last button so a fully cleared map does not index past TotalStage.
         int stageindex = TotalnowStage >= TotalStage.Count ? (TotalStage.Count - 1) : TotalnowStage;
         Vector3 TruckPos = TotalStage[stageindex].transform.position;
-        Character.gameObject.SetActive(true);
+        Character.SetActive(true);
         Character.GetComponent<CarPortTruck>().m_sprIcon.rawPivot = UIWidget.Pivot.Bottom;
         Character.transform.position = TruckPos;
 
         float CameraPos = Character.transform.position.y + 0.2f;
-        float CartPos = Character.transform.localPosition.y;
 
         // The first seven stages of part 0 keep the camera pinned at the map bottom, moved only
         // for aspect ratio.
@@ -507,12 +506,11 @@ public class StageItemManager : MonoBehaviour
             }
             int stageindex = TotalnowStage >= TotalStage.Count ? (TotalStage.Count - 1) : TotalnowStage;
             Vector3 TruckPos = TotalStage[stageindex].transform.position;
-            Character.gameObject.SetActive(true);
+            Character.SetActive(true);
             Character.GetComponent<CarPortTruck>().m_sprIcon.rawPivot = UIWidget.Pivot.Bottom;
             Character.transform.position = TruckPos;
 
             float CameraPos = Character.transform.position.y + 0.2f;
-            float CartPos = Character.transform.localPosition.y;
 
             if (CurrentPart == 0 && CurrentStage < 7)
             {
@@ -632,9 +630,9 @@ public class StageItemManager : MonoBehaviour
         return check;
     }
 
-    public void StageSartSetting(int cnt)
+    public void StageStarSetting(int cnt)
     {
-        TotalStage[nowplaystage].aquiredStarSetting(cnt);
+        TotalStage[nowplaystage].acquiredStarSetting(cnt);
     }
 
     public void GoldBoxAchive()
