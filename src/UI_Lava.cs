@@ -89,25 +89,24 @@ public class UI_Lava :MonoBehaviour
     {
         // Grows the rising blob to a random scale, swaps it for a bubble, then expands and fades
         // the bubble over half the runtime before the slot is freed.
-        int copied_index = index;
         float runtime = Random.Range(minTime, maxTime);
         float scale = Random.Range(minSize, maxSize);
-        LavaUps[copied_index].transform.localScale = Vector3.one * 0.1f;
-        LavaUps[copied_index].SetActive(true);
-        LavaBubbles[copied_index].SetActive(false);
-        LavaBubbles[copied_index].transform.localScale = Vector3.one * scale;
+        LavaUps[index].transform.localScale = Vector3.one * 0.1f;
+        LavaUps[index].SetActive(true);
+        LavaBubbles[index].SetActive(false);
+        LavaBubbles[index].transform.localScale = Vector3.one * scale;
         Sequence seq = DOTween.Sequence()
             .Append(
-                LavaUps[copied_index].transform.DOScale(scale, runtime)
+                LavaUps[index].transform.DOScale(scale, runtime)
                 .SetEase(Ease.Linear))
             .AppendCallback(() =>
             {
-                LavaUps[copied_index].gameObject.SetActive(false);
-                LavaBubbles[copied_index].gameObject.SetActive(true);
+                LavaUps[index].SetActive(false);
+                LavaBubbles[index].SetActive(true);
             })
             .AppendCallback(()=> {
-                RunAlphaTween(copied_index, runtime * 0.5f);
-                LavaBubbles[copied_index].transform.DOScale(scale * bubbleScale, runtime * 0.5f)
+                RunAlphaTween(index, runtime * 0.5f);
+                LavaBubbles[index].transform.DOScale(scale * bubbleScale, runtime * 0.5f)
                 .SetEase(Ease.OutQuad); })
             .AppendInterval(runtime * 0.5f);
         m_Sequences.Add(seq);
@@ -116,7 +115,7 @@ public class UI_Lava :MonoBehaviour
                 m_Sequences.Remove(seq);
                 // The slot becomes available again only here, so a sequence killed before it
                 // completes never returns its index.
-                m_availableIndexs.Enqueue(copied_index);
+                m_availableIndexs.Enqueue(index);
             });
     }
 
