@@ -876,8 +876,8 @@ public class UI_ThreeMatch : UI_Base
 	public void CashItemUpdate(int index)
 	{
 		List_CashItemLabel[index].gameObject.SetActive(false);
-		List_CashItemPlus[index].gameObject.SetActive(false);
-		if (!CashItemCovers[index].gameObject.activeSelf)
+		List_CashItemPlus[index].SetActive(false);
+		if (!CashItemCovers[index].activeSelf)
 		{
 			if (GameMgr.m_GameData.MyItemCnt[index] > 0)
 			{
@@ -886,7 +886,7 @@ public class UI_ThreeMatch : UI_Base
 			}
 			else
 			{
-				List_CashItemPlus[index].gameObject.SetActive(true);
+				List_CashItemPlus[index].SetActive(true);
 			}
 		}
 	}
