@@ -76,7 +76,7 @@ public class UI_Fishing : MonoBehaviour
     }
     #endregion
 
-    #region Funtions
+    #region Functions
     ///<summary> TweenRotation 초기화 함수 </summary>
     void InitializeTween()
     {
